@@ -1,0 +1,8 @@
+using System.Collections.ObjectModel;
+
+namespace Summonizer.Model
+{
+    class DatabaseCollection : ObservableCollection<VirtualDJ_Database>
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Xml.Serialization;
+
+namespace Summonizer.Model
+{
+    public class VirtualDJ_DatabaseSong
+    {
+        [XmlAttribute("FilePath")]
+        public string FilePath { get; set; }
+
+        [XmlElement("Tags")]
+        public List<VirtualDJ_DatabaseSongTags> Tags { get; set; }
+    }
+}
