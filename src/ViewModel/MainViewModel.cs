@@ -422,6 +422,7 @@ namespace Summonizer.ViewModel
                 try
                 {
                     Directory.CreateDirectory(Settings.PlaylistFolderPath);
+                    CreatePlaylist();
                 }
                 catch(Exception)
                 {
@@ -983,7 +984,7 @@ namespace Summonizer.ViewModel
 
 
             // Remix markers are stripped from the tag values only, never from the search string.
-            if(Settings.RemoveRemix == "yes")
+            if(Settings.RemoveRemix == "Yes")
             {
                 _title = Functions.RemoveRemix(_title);
                 _artist = Functions.RemoveRemix(_artist);
