@@ -1203,8 +1203,9 @@ namespace Summonizer.ViewModel
         }
 
         /// <summary>
-        /// When nothing is running, this only closes the status window. When something is running,
-        /// it kills the process if the user answers Yes.
+        /// When nothing is running, this closes the main window, whose Closing handler saves the
+        /// settings and shuts down. When something is running, it kills the process if the user
+        /// answers Yes.
         /// </summary>
         private void Closing()
         {
@@ -1220,6 +1221,8 @@ namespace Summonizer.ViewModel
                     Process.GetCurrentProcess().Kill();
                 }
             }
+            else
+                Application.Current.MainWindow.Close();
         }
 
         /// <summary>
