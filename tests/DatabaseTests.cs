@@ -19,6 +19,7 @@ namespace Summonizer.Tests
             " <Song FilePath=\"D:\\Music\\Queen - Bohemian Rhapsody.mp3\">\n" +
             "  <Tags Author=\"Queen\" Title=\"Bohemian{0}Rhapsody\" />\n" +
             " </Song>\n" +
+            " <Song FilePath=\"C:\\Music\\untagged.mp3\" FileSize=\"1000\" />\n" +
             "</VirtualDJ_Database>\n";
 
         // Reads as MainViewModel.ReadDatabases does, or with character checks off as
@@ -37,13 +38,15 @@ namespace Summonizer.Tests
         {
             VirtualDJ_Database db = Read(string.Format(Database, " "));
 
-            Assert.Equal(2, db.Song.Count);
+            Assert.Equal(3, db.Song.Count);
             Assert.Equal("C:\\Music\\Daft Punk - One More Time.mp3", db.Song[0].FilePath);
             Assert.Equal("Daft Punk", db.Song[0].Tags[0].Author);
             Assert.Equal("One More Time", db.Song[0].Tags[0].Title);
             Assert.Equal("D:\\Music\\Queen - Bohemian Rhapsody.mp3", db.Song[1].FilePath);
             Assert.Equal("Queen", db.Song[1].Tags[0].Author);
             Assert.Equal("Bohemian Rhapsody", db.Song[1].Tags[0].Title);
+            Assert.Equal("C:\\Music\\untagged.mp3", db.Song[2].FilePath);
+            Assert.Null(db.Song[2].Tags);
         }
 
         [Fact]

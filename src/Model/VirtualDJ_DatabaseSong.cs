@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Xml.Serialization;
 
 namespace Summonizer.Model
@@ -9,6 +8,6 @@ namespace Summonizer.Model
         public string FilePath { get; set; }
 
         [XmlElement("Tags")]
-        public List<VirtualDJ_DatabaseSongTags> Tags { get; set; }
+        public VirtualDJ_DatabaseSongTags[] Tags { get; set; }
     }
 }
