@@ -17,7 +17,6 @@ namespace Summonizer
         {
             _worker.DoWork += delegate(object s, DoWorkEventArgs e)
             {
-                CommandManager.InvalidateRequerySuggested();
                 action();
 
             };
@@ -67,6 +66,8 @@ namespace Summonizer
             // Throws InvalidOperationException if called while busy; CanExecute guards against
             // this only for callers that check it.
             _worker.RunWorkerAsync();
+            // Asks WPF, on this thread, to query CanExecute again now that IsBusy is true.
+            CommandManager.InvalidateRequerySuggested();
         }
 
     }

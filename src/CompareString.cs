@@ -26,8 +26,9 @@ namespace Summonizer
 
             double levenshteinDistance = LevenshteinDistance.Compute(cleanDBString, cleanInputString);
 
-            // If both cleaned strings are empty, the division is 0/0 and the cast of NaN gives an
-            // undefined int.
+            // Two empty cleaned strings would divide 0/0, so they score 0.
+            if (cleanDBString.Length == 0 && cleanInputString.Length == 0)
+                return 0;
             if (cleanDBString.Length > cleanInputString.Length)
                 return (int)Math.Round(((cleanDBString.Length - levenshteinDistance) / cleanDBString.Length) * 100);
             else

@@ -6,13 +6,13 @@ namespace Summonizer.Converter
 {
     /// <summary>
     /// Multiplies the bound value by ConverterParameter, for example 400 and "0.5" give 200.0. The
-    /// parameter string is parsed using the current culture.
+    /// parameter string is parsed with the invariant culture, as markup writes it.
     /// </summary>
     public class PercentageConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return System.Convert.ToDouble(value) * System.Convert.ToDouble(parameter);
+            return System.Convert.ToDouble(value) * System.Convert.ToDouble(parameter, CultureInfo.InvariantCulture);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

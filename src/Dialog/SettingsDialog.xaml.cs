@@ -61,8 +61,8 @@ namespace Summonizer.Dialog
                 RemoveRemix = _summonizerSettings.RemoveRemix;
                 CharsToFilter = _summonizerSettings.CharsToFilter;
 
-                // Checking a radio button raises its Checked handler, which sets SearchAlgo again
-                // and marks the dialog as changed, so Apply is enabled from the start.
+                // Checking a radio button raises its Checked handler, which sets SearchAlgo again;
+                // the changed flag is cleared after these, so Apply waits for an edit.
                 if (SearchAlgo == "Fast")
                 {
                     rbFast.IsChecked = true;
@@ -80,7 +80,7 @@ namespace Summonizer.Dialog
                 {
                     rbNo.IsChecked = true;
                 }
-
+                _changesMade = false;
 
             }
             catch (Exception e)
@@ -106,14 +106,10 @@ namespace Summonizer.Dialog
             set { _summonizerSettings = value; Changed("Settings"); }
         }
 
-        /// <summary>
-        /// Setting this, RemoveRemix, Parallelism or CharsToFilter does not set _changesMade, so
-        /// changing only these leaves Apply disabled.
-        /// </summary>
         public string PlaylistFolderPath
         {
             get { return _playlistFolderPath; }
-            set { _playlistFolderPath = value; Changed("PlaylistFolderPath"); }
+            set { _playlistFolderPath = value; Changed("PlaylistFolderPath"); _changesMade = true; }
         }
         public string SearchAlgo
         {
@@ -124,7 +120,7 @@ namespace Summonizer.Dialog
         public string RemoveRemix
         {
             get { return _removeRemix; }
-            set { _removeRemix = value; Changed("RemoveRemix"); }
+            set { _removeRemix = value; Changed("RemoveRemix"); _changesMade = true; }
         }
         public int Accuracy
         {
@@ -146,12 +142,12 @@ namespace Summonizer.Dialog
         public int Parallelism
         {
             get { return _parallelism; }
-            set { _parallelism = value; Changed("Parallelism"); }
+            set { _parallelism = value; Changed("Parallelism"); _changesMade = true; }
         }
         public string CharsToFilter
         {
             get { return _charsToFilter; }
-            set { _charsToFilter = value; Changed("CharsToFilter"); }
+            set { _charsToFilter = value; Changed("CharsToFilter"); _changesMade = true; }
         }
         #endregion
 

@@ -53,6 +53,7 @@ namespace Summonizer.ViewModel
         private ObservableCollection<Song> _inputListSongs;
 
         private DatabaseCollection databaseCollection;
+        private readonly object _threadSongsLock = new object();
 
         public ICommand Close {get;private set;}
         public ICommand Start{ get; private set; }
@@ -468,6 +469,7 @@ namespace Summonizer.ViewModel
                             string vFolderFilePath = vFolderPath + Path.DirectorySeparatorChar + _outputFileName + ".vdjfolder";
                             // The existence check searches subfolders too. The target path stays
                             // at the top level of vFolderPath.
+                            Directory.CreateDirectory(vFolderPath);
                             string[] files = Directory.GetFiles(vFolderPath, _outputFileName + ".vdjfolder", SearchOption.AllDirectories);
                             
                             // The first song on a drive creates the file. Later songs on that
@@ -963,8 +965,8 @@ namespace Summonizer.ViewModel
         /// Scores a track against the search strings in five ways: against "artist - title",
         /// against the artist alone, against the title alone, against the file name without
         /// extension, and against artist+title with no spaces. The best score wins. The track is
-        /// added only when that score reaches Settings.SearchAccuracy. GetFileSize throws if the
-        /// file is gone, which ends the caller's search of this database.
+        /// added only when that score reaches Settings.SearchAccuracy. A track whose file is gone
+        /// gets size 0.
         /// </summary>
         private void SearchTrack(VirtualDJ_DatabaseSong track, string artistTitleString, string artistTitleConcated)
         {
@@ -1019,15 +1021,16 @@ namespace Summonizer.ViewModel
                 similarSong.SearchString = artistTitleString;
                 similarSong.Match = _distance;
                 similarSong.Keep = true;
-                // Adds to the shared result list from parallel threads.
-                ThreadSongs.Add(similarSong);
+                // Adds to the shared result list from parallel threads, one at a time.
+                lock(_threadSongsLock)
+                    ThreadSongs.Add(similarSong);
             }
         }
 
         private long GetFileSize(string p)
         {
             FileInfo fi = new FileInfo(p);
-            return fi.Length;
+            return fi.Exists ? fi.Length : 0;
         }
 
         /// <summary>
@@ -1054,7 +1057,8 @@ namespace Summonizer.ViewModel
                 newSong.Match = CompareString.Compare(newSong.SearchString, newSong.Artist + " - " + newSong.Title);
                 newSong.Keep = true;    
                 
-                ThreadSongs.Add(newSong);
+                lock(_threadSongsLock)
+                    ThreadSongs.Add(newSong);
                 
                 return true;
             }
@@ -1066,14 +1070,14 @@ namespace Summonizer.ViewModel
 
         /// <summary>
         /// Deserializes every collected database.xml into databaseCollection. When a file fails,
-        /// the failing path is retried once through CreateTempDatabaseToRead, and errors of the
-        /// retry are swallowed.
+        /// the failing path is retried once through CreateTempDatabaseToRead; if the retry fails
+        /// too, an error names that database and the next one is read.
         /// </summary>
         private void ReadDatabases()
         {
-            try
+            foreach(var file in _databaseFilePaths)
             {
-                foreach(var file in _databaseFilePaths)
+                try
                 {
                     // This is a UI object updated from the window-loaded handler, which runs on
                     // the UI thread.
@@ -1089,15 +1093,16 @@ namespace Summonizer.ViewModel
                         databaseCollection.Add(db);
                     }
                 }
-            }
-            catch(Exception)
-            {
-                try
+                catch(Exception)
                 {
-                    CreateTempDatabaseToRead(_currentDbToRead);
-                }
-                catch (Exception)
-                {
+                    try
+                    {
+                        CreateTempDatabaseToRead(_currentDbToRead);
+                    }
+                    catch (Exception ex)
+                    {
+                        Errors.ErrorMessage("Unable to read the database " + _currentDbToRead + ".\n\n" + ex.Message, "Error reading database");
+                    }
                 }
             }
         }
