@@ -694,11 +694,11 @@ namespace Summonizer.ViewModel
                             }
                             else
                             {
-                                var lineSplit2 = lineClean.Split('–'); // this is a different char than the normal minus char
-                                if (lineSplit2.Count() >= 2)
+                                var lineSplitEnDash = lineClean.Split('–'); // this is a different char than the normal minus char
+                                if (lineSplitEnDash.Count() >= 2)
                                 {
-                                    song.Artist = lineSplit2[0].Trim();
-                                    song.Title = lineSplit2[1].Trim();
+                                    song.Artist = lineSplitEnDash[0].Trim();
+                                    song.Title = lineSplitEnDash[1].Trim();
                                 }
                             }
                             // FileName always holds the whole cleaned line. It is used as the
@@ -804,19 +804,19 @@ namespace Summonizer.ViewModel
         private void FindSimilarDatabaseMatch(Song song, VirtualDJ_Database database)
         {
             string songConcated;
-            string songConcated2 = "";
+            string songConcatedNoBlank = "";
             
             if(song.Artist == null || song.Title == null)
             {
                 songConcated = Regex.Replace(song.FileName, @"\s+"," ");
 // edited this to remove th - when we search for them should be removed
-                songConcated2 = songConcated.Replace(" ","").Replace("-","");
+                songConcatedNoBlank = songConcated.Replace(" ","").Replace("-","");
             }
             else
             {
                 songConcated = song.Artist + " - " + song.Title;
                 songConcated = Regex.Replace(songConcated, @"\s+", " ");
-                songConcated2 = songConcated.Replace(" ","");
+                songConcatedNoBlank = songConcated.Replace(" ","");
             }
             
             try
@@ -832,7 +832,7 @@ namespace Summonizer.ViewModel
                     {
                         foreach(var track in trackList)
                         {
-                            SearchTrack(track,songConcated, songConcated2);
+                            SearchTrack(track,songConcated, songConcatedNoBlank);
                         }
                     }
                 }
@@ -949,7 +949,7 @@ namespace Summonizer.ViewModel
                     {
                         foreach(var result in results)
                         {
-                            SearchTrack(result, songConcated, songConcated2);
+                            SearchTrack(result, songConcated, songConcatedNoBlank);
                         }
                     }
                 }
@@ -970,9 +970,9 @@ namespace Summonizer.ViewModel
         /// </summary>
         private void SearchTrack(VirtualDJ_DatabaseSong track, string artistTitleString, string artistTitleConcated)
         {
-            int _distance = 0;
-            int _artistTitleCompare = 0;
-            int _artistTitleCompareSingle = 0;
+            int _bestMatch = 0;
+            int _artistCompare = 0;
+            int _titleCompare = 0;
             int _filepathCompare = 0;
             int _artistTitleCompareNoBlank = 0;
 
@@ -992,26 +992,26 @@ namespace Summonizer.ViewModel
                 _artist = Functions.RemoveRemix(_artist);
             }
            
-            _distance = CompareString.Compare(artistTitleString, _artist + " - " + _title);
+            _bestMatch = CompareString.Compare(artistTitleString, _artist + " - " + _title);
            
-            _artistTitleCompare = CompareString.Compare(artistTitleString, _artist);
-            _artistTitleCompareSingle = CompareString.Compare(artistTitleString, _title);
+            _artistCompare = CompareString.Compare(artistTitleString, _artist);
+            _titleCompare = CompareString.Compare(artistTitleString, _title);
            
             if(track.FilePath != null)
                 _filepathCompare = CompareString.Compare(artistTitleString, Path.GetFileNameWithoutExtension(track.FilePath));
 
             _artistTitleCompareNoBlank = CompareString.Compare(artistTitleConcated, _artist.Replace(" ", "") + _title.Replace(" ", ""));
             
-            if(_artistTitleCompare > _distance)
-                _distance = _artistTitleCompare;
-            if(_artistTitleCompareSingle > _distance)
-                _distance = _artistTitleCompareSingle;
-            if(_filepathCompare > _distance)
-                _distance = _filepathCompare;
-            if( _artistTitleCompareNoBlank > _distance)
-                _distance = _artistTitleCompareNoBlank;
+            if(_artistCompare > _bestMatch)
+                _bestMatch = _artistCompare;
+            if(_titleCompare > _bestMatch)
+                _bestMatch = _titleCompare;
+            if(_filepathCompare > _bestMatch)
+                _bestMatch = _filepathCompare;
+            if( _artistTitleCompareNoBlank > _bestMatch)
+                _bestMatch = _artistTitleCompareNoBlank;
                     
-            if(_distance >= Settings.SearchAccuracy)
+            if(_bestMatch >= Settings.SearchAccuracy)
             {
                 Song similarSong = new Song();
                 similarSong.Artist = track.Tags[0].Author;
@@ -1019,7 +1019,7 @@ namespace Summonizer.ViewModel
                 similarSong.Path = track.FilePath;
                 similarSong.Size = GetFileSize(track.FilePath);
                 similarSong.SearchString = artistTitleString;
-                similarSong.Match = _distance;
+                similarSong.Match = _bestMatch;
                 similarSong.Keep = true;
                 // Adds to the shared result list from parallel threads, one at a time.
                 lock(_threadSongsLock)
@@ -1027,9 +1027,9 @@ namespace Summonizer.ViewModel
             }
         }
 
-        private long GetFileSize(string p)
+        private long GetFileSize(string filePath)
         {
-            FileInfo fi = new FileInfo(p);
+            FileInfo fi = new FileInfo(filePath);
             return fi.Exists ? fi.Length : 0;
         }
 
@@ -1111,11 +1111,11 @@ namespace Summonizer.ViewModel
         /// The writer is left undisposed because disposing it would close the stream. The position
         /// is reset so the reader starts at the first byte.
         /// </summary>
-        private Stream GenerateStreamFromString(string inputString_)
+        private Stream GenerateStreamFromString(string inputString)
         {
             MemoryStream stream = new MemoryStream();
             StreamWriter writer = new StreamWriter(stream);
-            writer.Write(inputString_);
+            writer.Write(inputString);
             writer.Flush();
             stream.Position = 0;
             return stream;
@@ -1126,13 +1126,13 @@ namespace Summonizer.ViewModel
         /// XML rejects are removed with Functions.CleanInvalidXmlChars. The result is then parsed
         /// from memory with character checks off.
         /// </summary>
-        private void CreateTempDatabaseToRead(string _currentDbToRead)
+        private void CreateTempDatabaseToRead(string databasePath)
         {
             string _databaseString = "";
             
             try
             {
-                _databaseString = System.IO.File.ReadAllText(_currentDbToRead, Encoding.Default);
+                _databaseString = System.IO.File.ReadAllText(databasePath, Encoding.Default);
                 
                 _databaseString = Functions.CleanInvalidXmlChars(_databaseString);
                 
@@ -1242,8 +1242,8 @@ namespace Summonizer.ViewModel
 
         private void BuyMeABeer()
         {
-            DonationDialog help = new DonationDialog();
-            help.ShowDialog();
+            DonationDialog donationDialog = new DonationDialog();
+            donationDialog.ShowDialog();
         }
 
         #endregion
