@@ -48,8 +48,7 @@ namespace Summonizer.Config
         public SummonizerSettings Read()
         {
             // Create an instance of the XmlSerializer.
-            XmlSerializer reader =
-                new System.Xml.Serialization.XmlSerializer(typeof(SummonizerSettings));
+            XmlSerializer reader = new XmlSerializer(typeof(SummonizerSettings));
 
             // Reading the XML document requires a FileStream.
             String assemblyPath = Thread.GetDomain().BaseDirectory;
@@ -80,8 +79,7 @@ namespace Summonizer.Config
 
             try
             {
-                SummonizerSettings temp = (SummonizerSettings)reader.Deserialize(fs);
-                return temp;
+                return (SummonizerSettings)reader.Deserialize(fs);
             }
             catch (InvalidOperationException xmlException)
             {
@@ -100,8 +98,7 @@ namespace Summonizer.Config
         public void WriteSettings(SummonizerSettings pSettings)
         {
             // Create an instance of the XmlSerializer.
-            XmlSerializer writer =
-                new System .Xml.Serialization.XmlSerializer(typeof(SummonizerSettings));
+            XmlSerializer writer = new XmlSerializer(typeof(SummonizerSettings));
 
             // set the stream writer
             String assemblyPath = Thread.GetDomain().BaseDirectory;

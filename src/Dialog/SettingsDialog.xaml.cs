@@ -201,7 +201,7 @@ namespace Summonizer.Dialog
             fb.ShowNewFolderButton = true;
             fb.ShowEditBox = true;
             fb.NewStyle = true;
-            fb.SelectedPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal); ;
+            fb.SelectedPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             fb.ShowFullPathInEditBox = false;
             fb.RootFolder = Environment.SpecialFolder.MyComputer;
 
@@ -224,7 +224,7 @@ namespace Summonizer.Dialog
             fb.ShowNewFolderButton = true;
             fb.ShowEditBox = true;
             fb.NewStyle = true;
-            fb.SelectedPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal); ;
+            fb.SelectedPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             fb.ShowFullPathInEditBox = false;
             fb.RootFolder = Environment.SpecialFolder.MyComputer;
 

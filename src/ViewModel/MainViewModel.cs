@@ -320,7 +320,7 @@ namespace Summonizer.ViewModel
         {
             // Called on the UI thread by BackgroundWorker. The value comes from the shared
             // counter, not from the event's own percentage.
-            ProgressBarProgress = (double)Percentage;
+            ProgressBarProgress = Percentage;
         }
 
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -455,7 +455,7 @@ namespace Summonizer.ViewModel
                             // Settings.UsersPath. On every other drive they live under
                             // <root>VirtualDJ/folders. CollectDatabases uses the same split for
                             // database.xml.
-                            if(drive == Path.GetPathRoot(System.Environment.GetFolderPath(Environment.SpecialFolder.System)))
+                            if(drive == Path.GetPathRoot(Environment.GetFolderPath(Environment.SpecialFolder.System)))
                             {
                                 vFolderPath = Settings.UsersPath + Path.DirectorySeparatorChar + "folders";
                             }
@@ -539,11 +539,8 @@ namespace Summonizer.ViewModel
                 
                 writer = XmlWriter.Create (vFolderPath, settings);
                 
-                XmlReaderSettings rs = new XmlReaderSettings ();
-                rs.CheckCharacters = false;
-                using(XmlWriter w = writer) 
+                using(writer)
                 {
-                    rs.IgnoreWhitespace = true;
                     serializer.Serialize (writer, vFolder, ns);
                 }
             }
@@ -575,11 +572,10 @@ namespace Summonizer.ViewModel
             
             VirtualFolder vFolder;
             
-            XmlReader reader = XmlReader.Create(vFolderPath, rs);
-            using(XmlReader r = reader)   
+            using(XmlReader reader = XmlReader.Create(vFolderPath, rs))
             {
                 vFolder = (VirtualFolder)serializer.Deserialize(reader);
-            };
+            }
             
             // The comparison is exact and case-sensitive, so the same path written with different
             // casing counts as new.
@@ -682,9 +678,7 @@ namespace Summonizer.ViewModel
                         {
                             Song song = new Song();
                             
-                            var lineClean = "";
-                            
-                            lineClean = Functions.CleanInputSongText(line, this.Settings);
+                            var lineClean = Functions.CleanInputSongText(line, this.Settings);
                             
                             var lineSplit = lineClean.Split('-');
                             if (lineSplit.Count() >= 2)
@@ -773,7 +767,7 @@ namespace Summonizer.ViewModel
                     SearchingFor = song.FileName;
                     // This value is a song count, not a percent. ProgressBarMaximum is set to the
                     // number of input songs, so with 40 songs the bar is full at 40.
-                    _percentage = (_currentProgressValue);
+                    _percentage = _currentProgressValue;
                     worker.ReportProgress(_percentage);
                 
                     foreach(VirtualDJ_Database database in databaseCollection)
@@ -1086,9 +1080,8 @@ namespace Summonizer.ViewModel
                     
                     XmlSerializer serializer = new XmlSerializer (typeof(VirtualDJ_Database));
                     VirtualDJ_Database db;
-                    XmlReader reader = XmlReader.Create(_currentDbToRead);
-                    using(XmlReader r = reader) 
-                    {   
+                    using(XmlReader reader = XmlReader.Create(_currentDbToRead))
+                    {
                         db = (VirtualDJ_Database)serializer.Deserialize(reader);
                         databaseCollection.Add(db);
                     }
@@ -1132,7 +1125,7 @@ namespace Summonizer.ViewModel
             
             try
             {
-                _databaseString = System.IO.File.ReadAllText(databasePath, Encoding.Default);
+                _databaseString = File.ReadAllText(databasePath, Encoding.Default);
                 
                 _databaseString = Functions.CleanInvalidXmlChars(_databaseString);
                 
@@ -1143,9 +1136,8 @@ namespace Summonizer.ViewModel
                 XmlSerializer serializer = new XmlSerializer (typeof(VirtualDJ_Database));
                 
                 VirtualDJ_Database db;
-                XmlReader reader = XmlReader.Create(st, rs);
-                using(XmlReader r = reader) 
-                {   
+                using(XmlReader reader = XmlReader.Create(st, rs))
+                {
                     db = (VirtualDJ_Database)serializer.Deserialize(reader);
                     databaseCollection.Add(db);
                 }
@@ -1176,7 +1168,7 @@ namespace Summonizer.ViewModel
             {
                 // This compares the drive root with the root of the system folder, for example
                 // "C:\".
-                if(drive.Name == Path.GetPathRoot(System.Environment.GetFolderPath(Environment.SpecialFolder.System)))
+                if(drive.Name == Path.GetPathRoot(Environment.GetFolderPath(Environment.SpecialFolder.System)))
                 {
                     string databasePath = Settings.UsersPath + Path.DirectorySeparatorChar + "database.xml";
                     
