@@ -90,7 +90,7 @@ namespace Summonizer.Dialog
                 Errors.ErrorMessage(e.Message + "\r\n\n" + e.InnerException, "Error while reading settings");
             }
 
-            //Initiialize viemodel handlers
+            //Initialize viewmodel handlers
             Apply = new RelayCommand(OnApplyExecuted, OnCanApplyExecute);
             Cancel = new RelayCommand(OnCancelExecuted, OnCanCancelExecute);
             OpenUsersPath = new RelayCommand(OnOpenUsersPathExecuted, OnCanOpenUsersPathExecute);
